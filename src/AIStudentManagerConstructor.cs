@@ -1,4 +1,4 @@
-using Client.NativePlugins;
+using static Client.NativePlugins;
 
 public class AIStudentManagerConstructor : IManagerConstructor
 {

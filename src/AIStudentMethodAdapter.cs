@@ -2,12 +2,11 @@
 using System.Collections.Generic;
 using ILRuntime.CLR.Method;
 using ILRuntime.Runtime.Enviorment;
-using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Runtime.Stack;
 using System;
 using BestHTTP.WebSocket;
 using Client.NativePlugin;
-using Client.NativePlugin.MediaLibrary;
+using static Client.NativePlugin.MediaLibrary;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,4 +1,4 @@
-using Client.NativePlugins;
+using static Client.NativePlugins;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
-using UnityEngine.Networking;
 
 /// <summary>
 /// 更新服务器返回数据

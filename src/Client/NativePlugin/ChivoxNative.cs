@@ -183,6 +183,7 @@ namespace Client.NativePlugin
 
             string text = StringUtils.LinkText("{\"appKey\": \"", appKey, "\",\"secretKey\": \"", secretKey, "\"}");
 
+            Encoding.UTF8.GetBytes(text, 0, text.Length, bytes, 0);
             // The native side fills the 512-byte buffer.
             ChivoxEngine.Singleton.AiengineOpt((int)(AIOpt.AIOPT_GET_SN), bytes, 512);
 

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using AOT;
-using Client.UI;
 using LitJson;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace Client.NativePlugin
 {

@@ -1,11 +1,9 @@
-using Client.UI;
 using LitJson;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace Client.NativePlugin
 {

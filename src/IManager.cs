@@ -1,0 +1,7 @@
+/// <summary>
+/// A service kept by ManagerCenter.
+/// </summary>
+public interface IManager
+{
+    void UnInit();
+}

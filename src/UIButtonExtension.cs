@@ -1,0 +1,6 @@
+/// <summary>
+/// The project's button.
+/// </summary>
+public class UIButtonExtension : UnityEngine.UI.Button
+{
+}

@@ -1,0 +1,16 @@
+// Stand-in for BestHTTP.WebSocket: only the WebSocket type and its callback delegate types (no connection).
+using System;
+
+namespace BestHTTP.WebSocket
+{
+    public class WebSocket
+    {
+    }
+
+    public delegate void OnWebSocketOpenDelegate(WebSocket webSocket);
+    public delegate void OnWebSocketMessageDelegate(WebSocket webSocket, string message);
+    public delegate void OnWebSocketBinaryDelegate(WebSocket webSocket, byte[] data);
+    public delegate void OnWebSocketClosedDelegate(WebSocket webSocket, UInt16 code, string message);
+    public delegate void OnWebSocketErrorDelegate(WebSocket webSocket, Exception ex);
+    public delegate void OnWebSocketErrorDescriptionDelegate(WebSocket webSocket, string reason);
+}

@@ -117,6 +117,7 @@ public sealed class Sandbox : IDisposable
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
+        LogUtils.Clear();
         mServer?.Dispose();
         EngineHost.Reset();
     }
@@ -136,7 +137,10 @@ public sealed class UpdateServer : IDisposable
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
+            RedirectStandardError = true,
         });
+        mProcess.ErrorDataReceived += (sender, e) => { };
+        mProcess.BeginErrorReadLine();
         string line = mProcess.StandardOutput.ReadLine();
         Url = line.Substring(line.IndexOf("http"));
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -41,9 +42,12 @@ namespace Host
                 clock.Restart();
                 EngineHost.Frame(deltaTime);
                 string now = Scenes.Describe();
-                if (now != shown && now.Length > 0)
+                foreach (var line in now.Split('\n'))
                 {
-                    Console.WriteLine(now);
+                    if (line.Length > 0 && !shown.Split('\n').Contains(line))
+                    {
+                        Console.WriteLine(line);
+                    }
                 }
                 shown = now;
                 lock (typed)

@@ -75,7 +75,11 @@ namespace Host
             {
                 var parts = panel.GetComponentsInChildren<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.text.Replace("\r", "").Replace("\n", " ")).ToList();
                 parts.AddRange(panel.GetComponentsInChildren<Slider>().Select(s => string.Format("progress {0:P0}", s.value)));
-                parts.Add("buttons: " + string.Join(", ", panel.GetComponentsInChildren<UIButtonExtension>().Select(b => b.name)));
+                var buttons = panel.GetComponentsInChildren<UIButtonExtension>().Select(b => b.name).ToArray();
+                if (buttons.Length > 0)
+                {
+                    parts.Add("buttons: " + string.Join(", ", buttons));
+                }
                 lines.Add(string.Format("[{0}] {1}", panel.name, string.Join(" | ", parts)));
             }
             return string.Join("\n", lines);

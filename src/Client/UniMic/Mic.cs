@@ -114,6 +114,8 @@ namespace Client.UniMic
                 // wraps.
                 CurrentClip = Microphone.Start(CurrentDeviceName, true, 1, this.recordFrequency);
                 this.sampleBuffer = new float[this.recordSampleSize];
+                // The new clip is read from its start, not from where the last recording stopped.
+                this.sampleIndex = this.previousPosition = 0;
             }
             catch (Exception e)
             {

@@ -147,6 +147,9 @@ public class SpeechTests
             none.ChivoxFeed(new byte[2]);
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { "start error", "stop error", "delete error", "feed error" }.Select(sandbox.Count));
             Assert.False(Mic.Singleton.IsRecording);
+            none.ChivoxNew("{\"appKey\": \"app\"}", null);
+            Assert.Equal(0, none.ChivoxDelete());
+            Assert.Equal(-1, none.ChivoxStart("{}", s => { }));
 
             Engine();
             bool? again = null;

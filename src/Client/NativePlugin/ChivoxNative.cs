@@ -158,8 +158,10 @@ namespace Client.NativePlugin
                 return -1;
             }
             
-            // Returns -1 without an engine; otherwise the native result.
-            return aiengine_delete(mEngine);
+            // Returns -1 without an engine; otherwise the native result. The freed engine is not used again.
+            int ret = aiengine_delete(mEngine);
+            mEngine = IntPtr.Zero;
+            return ret;
         }
 
         public override bool IsRecording()

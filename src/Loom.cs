@@ -1,23 +1,16 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Runs actions queued from any thread on the main thread, on the next frame.
 /// </summary>
-public class Loom : MonoBehaviour
+public class Loom : SingletonMono<Loom>
 {
-    private static Loom mInstance;
     private static readonly List<Action> mQueue = new List<Action>();
 
     public static void Initialize()
     {
-        if (mInstance != null)
-        {
-            return;
-        }
-        mInstance = new GameObject("Loom").AddComponent<Loom>();
-        DontDestroyOnLoad(mInstance.gameObject);
+        var loom = Singleton;
     }
 
     public static void QueueOnMainThread(Action action)

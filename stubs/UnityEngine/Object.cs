@@ -156,8 +156,7 @@ namespace UnityEngine
                 EngineHost.s_Behaviours.Add(mb);
                 if (activeInHierarchy)
                 {
-                    mb.m_Awoken = true;
-                    EngineHost.Send(mb, "Awake");
+                    AwakeAll();
                 }
             }
             return c;

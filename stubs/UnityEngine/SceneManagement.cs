@@ -10,13 +10,7 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been registered");
                 return;
             }
-            foreach (var go in EngineHost.s_Objects.ToArray())
-            {
-                if (!go.m_Keep && go.transform.parent == null)
-                {
-                    EngineHost.DestroyNow(go);
-                }
-            }
+            EngineHost.DestroyRoots(false);
             build();
         }
     }

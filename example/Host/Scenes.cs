@@ -92,8 +92,9 @@ namespace Host
         {
             var button = mPanels.Where(p => p != null && p.gameObject.activeInHierarchy)
                 .SelectMany(p => p.GetComponentsInChildren<UIButtonExtension>()).FirstOrDefault(b => b.name == name);
-            button?.onClick.Invoke();
-            return button != null;
+            bool found = button != null;
+            if (found) button.onClick.Invoke();
+            return found;
         }
     }
 }

@@ -158,6 +158,13 @@ public class PluginTests
             };
 
             Assert.Equal(new[] { "a", "b", "c", "a", "b", "a", "", "", "" }, new[] { "0", "1", "2", "3", "4", "5", "6", "-1", "x" }.Select(answer));
+
+            // A callback that shows a follow-up dialog leaves that dialog's callbacks in place.
+            ran.Clear();
+            dialog.ShowMessage("t", "m", "ok", new SystemDialog.MessageParams(() => dialog.ShowMessage("t", "again", "ok", new SystemDialog.MessageParams(() => ran.Add("again")))));
+            dialog.OnSystemCallback("5");
+            dialog.OnSystemCallback("5");
+            Assert.Equal(new[] { "again" }, ran);
         }
     }
 

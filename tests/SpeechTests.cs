@@ -34,7 +34,7 @@ public class SpeechTests
     /// <summary>
     /// One session while the microphone plays `source` (mono PCM16 at 44.1 kHz, looped; silence when null) for `frames` frames.
     /// </summary>
-    private static string Session(Sandbox sandbox, short[] source, int frames, out string text)
+    private static string Session(Sandbox sandbox, short[] source, int frames, out string text, int changeDeviceAt = -1)
     {
         string wav = null, got = null;
         if (source != null)
@@ -66,6 +66,10 @@ public class SpeechTests
         Assert.True(Mic.Singleton.IsRecording);
         for (int i = 0; i < frames; i++)
         {
+            if (i == changeDeviceAt)
+            {
+                Mic.Singleton.ChangeDevice(0);
+            }
             EngineHost.Frame();
         }
         string path = ChivoxEngine.Singleton.ChivoxStop();
@@ -132,6 +136,23 @@ public class SpeechTests
             // Every sample the engine got was a picked one.
             Assert.Equal(0.5, (double)result["peak"]);
             Assert.Equal(0.5, (double)result["rms"]);
+        }
+    }
+
+    [Fact]
+    public void ChangingTheDeviceGoesOnRecordingFromItsClipAtTheSameRateAndStartsNothingOutsideASession()
+    {
+        using (var sandbox = new Sandbox())
+        {
+            Engine();
+            // Half a second on each device's clip: 12 whole frames each.
+            byte[] wav = File.ReadAllBytes(Session(sandbox, null, 60, out string text, 30));
+            Assert.Equal(44100, BitConverter.ToInt32(wav, 24));
+            Assert.Equal(44 + 24 * 1764 * 2, wav.Length);
+            Assert.Equal(24 * 640, (int)JsonMapper.ToObject(text)["result"]["samples"]);
+
+            Mic.Singleton.ChangeDevice(0);
+            Assert.False(Mic.Singleton.IsRecording);
         }
     }
 

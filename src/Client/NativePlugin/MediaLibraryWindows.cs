@@ -230,49 +230,51 @@ namespace Client.NativePlugin
             if (mMsgParam == null)
                 return;
 
+            // Cleared before dispatch, so a repeated code cannot fire the callbacks twice and a dialog
+            // that a callback shows keeps its own.
+            MessageParams msgParam = mMsgParam;
+            mMsgParam = null;
             CallBackType codeType = (CallBackType)StringUtils.StringToInt(code);
             switch(codeType)
             {
                 case CallBackType.RateUs_Rate:
                     {
-                        if (mMsgParam.Param0 != null)
-                            mMsgParam.Param0();
+                        if (msgParam.Param0 != null)
+                            msgParam.Param0();
                     }
                     break;
                 case CallBackType.RateUs_Remind:
                     {
-                        if (mMsgParam.Param1 != null)
-                            mMsgParam.Param1();
+                        if (msgParam.Param1 != null)
+                            msgParam.Param1();
                     }
                     break;
                 case CallBackType.RateUs_Declined:
                     {
-                        if (mMsgParam.Param2 != null)
-                            mMsgParam.Param2();
+                        if (msgParam.Param2 != null)
+                            msgParam.Param2();
                     }
                     break;
 
                 case CallBackType.Dialog_Yes:
                     {
-                        if (mMsgParam.Param0 != null)
-                            mMsgParam.Param0();
+                        if (msgParam.Param0 != null)
+                            msgParam.Param0();
                     }
                     break;
                 case CallBackType.Dialog_No:
                     {
-                        if (mMsgParam.Param1 != null)
-                            mMsgParam.Param1();
+                        if (msgParam.Param1 != null)
+                            msgParam.Param1();
                     }
                     break;
                 case CallBackType.Message_Ok:
                     {
-                        if (mMsgParam.Param0 != null)
-                            mMsgParam.Param0();
+                        if (msgParam.Param0 != null)
+                            msgParam.Param0();
                     }
                     break;
             }
-            // Cleared after dispatch so a repeated code cannot fire the callbacks twice.
-            mMsgParam = null;
         }
     }
 }

@@ -69,9 +69,15 @@ namespace Client.UniMic
 
         public void ChangeDevice(int index)
         {
+            bool recording = IsRecording;
             Microphone.End(CurrentDeviceName);
             CurrentDeviceIndex = index;
-            Microphone.Start(CurrentDeviceName, true, 60, 16000);
+            // A recording goes on from the new device's clip, at the rate and length StartRecording chose.
+            if (recording)
+            {
+                CurrentClip = Microphone.Start(CurrentDeviceName, true, 1, this.recordFrequency);
+                this.sampleIndex = this.previousPosition = 0;
+            }
         }
 
         System.IO.MemoryStream mWaveStream = null;

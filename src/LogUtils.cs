@@ -197,7 +197,10 @@ public static class LogUtils
         }
         catch (IOException e)
         {
+            // Reported with this handler off, so the report does not fail in the same write again.
+            Application.logMessageReceived -= OutPutLog;
             LogException(e);
+            Application.logMessageReceived += OutPutLog;
             return;
         }
     }
@@ -235,7 +238,7 @@ public static class LogUtils
             appdomain.RegisterCLRMethodRedirection(mi2, Log_Warning_Redirection);
             System.Reflection.MethodInfo mi3 = typeof(UnityEngine.Debug).GetMethod("LogError", new Type[] { typeof(object) });
             appdomain.RegisterCLRMethodRedirection(mi3, Log_Error_Redirection);
-            System.Reflection.MethodInfo mi4 = typeof(UnityEngine.Debug).GetMethod("LogException", new Type[] { typeof(object) });
+            System.Reflection.MethodInfo mi4 = typeof(UnityEngine.Debug).GetMethod("LogException", new Type[] { typeof(Exception) });
             appdomain.RegisterCLRMethodRedirection(mi4, Log_Exception_Redirection);
         }
     }
@@ -244,12 +247,12 @@ public static class LogUtils
     {
         if (showLogFlag)
         {
-            UnityEngine.Debug.Log(StringUtils.LinkText("D/[ClientLog]:", DateTime.Now.ToString(), ":", message.ToString()));
+            UnityEngine.Debug.Log(StringUtils.LinkText("D/[ClientLog]:", DateTime.Now.ToString(), ":", message?.ToString()));
         }
     }
     public static void LogError(object message)
     {
-        UnityEngine.Debug.LogError(StringUtils.LinkText("E/[ClientLog]:", DateTime.Now.ToString(), ":", message.ToString()));
+        UnityEngine.Debug.LogError(StringUtils.LinkText("E/[ClientLog]:", DateTime.Now.ToString(), ":", message?.ToString()));
     }
 
     /// <summary>
@@ -258,13 +261,13 @@ public static class LogUtils
     /// </summary>
     public static void LogException(object e)
     {
-        UnityEngine.Debug.LogException(new Exception(StringUtils.LinkText("FAULT/[ClientLog]:", DateTime.Now.ToString(), ":", e.ToString())));
+        UnityEngine.Debug.LogException(new Exception(StringUtils.LinkText("FAULT/[ClientLog]:", DateTime.Now.ToString(), ":", e?.ToString())));
     }
     public static void LogWarning(object message)
     {
         if (showLogFlag)
         {
-            UnityEngine.Debug.LogWarning(StringUtils.LinkText("W/[ClientLog]:", DateTime.Now.ToString(), ":", message.ToString()));
+            UnityEngine.Debug.LogWarning(StringUtils.LinkText("W/[ClientLog]:", DateTime.Now.ToString(), ":", message?.ToString()));
         }
     }
 
@@ -306,7 +309,7 @@ public static class LogUtils
         // The interpreter's script stack trace is added after a separator, because the engine's
         // own trace would show only the redirection frame.
         string stackTrace = appDomain.DebugService.GetStackTrace(__intp);
-        string message2 = StringUtils.LinkText(message.ToString(), "\n-----------------------------------------------------------\n", stackTrace);
+        string message2 = StringUtils.LinkText(message?.ToString(), "\n-----------------------------------------------------------\n", stackTrace);
         switch (logType)
         {
             case LogType.Log:

@@ -62,7 +62,7 @@ public class ShowLog :SingletonMono<ShowLog>
     /// </summary>
     public void Create()
     {
-        cachedGameObject.SetActive(false);
+        cachedGameObject.SetActive(true);
     }
 
     //开始
@@ -141,10 +141,9 @@ public class ShowLog :SingletonMono<ShowLog>
               GUILayout.Height(Screen.height - buttonHeight - 50)
             );
 
+            Color color = GUI.color;
             for (int i = 0; i < logs.Count; ++i)
             {
-                // GUI.color is not reset after the loop, so the last entry's colour carries into
-                // later GUI drawing.
                 if (LogType.Error.Equals(logs[i].type))
                 {
                     GUI.color = Color.red;
@@ -167,6 +166,8 @@ public class ShowLog :SingletonMono<ShowLog>
                 }
                 GUILayout.Label(logs[i].log.ToString());
             }
+            // Later drawing, the buttons of the next frame among it, keeps its own colour.
+            GUI.color = color;
 
             GUILayout.EndScrollView();
         }

@@ -101,6 +101,31 @@ public class LoggingTests : IDisposable
     }
 
     [Fact]
+    public void AFailedWriteIsReportedOnceAndTheNextMessageIsWritten()
+    {
+        using (new Sandbox())
+        {
+            var heard = Attach(new AIStudentLogAdapter());
+            string away = Folder + ".away";
+            Directory.Move(Folder, away);
+            File.WriteAllText(Folder, "a file where the log folder should be");
+            try
+            {
+                LogUtils.LogError("unwritten");
+            }
+            finally
+            {
+                File.Delete(Folder);
+                Directory.Move(away, Folder);
+            }
+            Assert.Equal(new[] { LogType.Error, LogType.Exception }, heard.Select(d => d.type).ToArray());
+            Assert.Contains("IOException", heard[1].log);
+            LogUtils.LogError("written");
+            Assert.Contains("written", Text(LogType.Error));
+        }
+    }
+
+    [Fact]
     public void AFilePastOneMegabyteIsMovedAsideAndTheNextMessageStartsANewOne()
     {
         using (new Sandbox())

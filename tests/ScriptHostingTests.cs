@@ -136,6 +136,8 @@ public class ScriptHostingTests : IDisposable
             var domain = Load();
             Redirect(domain, typeof(LogUtils).GetMethod("LogError"), "boom");
             Assert.Matches("^E/\\[ClientLog\\]:.*:boom\n-+\n\\s+at ", sandbox.Logs.Single(l => l.Contains("boom")));
+            Redirect(domain, typeof(LogUtils).GetMethod("LogError"), null);
+            Assert.Matches("^E/\\[ClientLog\\]:[^\n]*:\n-+\n", sandbox.Logs.Last());
 
             Debug.isDebugBuild = false;
             try

@@ -75,8 +75,7 @@ public static class Tools
 
         MD5 iMD5 = new MD5CryptoServiceProvider();
 
-        ASCIIEncoding asciiEncoding = new ASCIIEncoding();
-        byte[] byteArray = asciiEncoding.GetBytes(stringMessage);
+        byte[] byteArray = Encoding.UTF8.GetBytes(stringMessage);
 
         byte[] resultByte = iMD5.ComputeHash(byteArray);
         result = BitConverter.ToString(resultByte);

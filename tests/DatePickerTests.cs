@@ -68,7 +68,7 @@ public class DatePickerTests
     }
 
     [Fact]
-    public void SelectedRowsGiveTheTimeAndMonthsResizeTheDays()
+    public void SelectedRowsGiveTheTimeAndMonthsAndYearsResizeTheDays()
     {
         using (new Sandbox())
         {
@@ -87,6 +87,7 @@ public class DatePickerTests
             Select(picker, 1, 1);
             Assert.Equal(29, mColumns[2].itemCount);
             Select(picker, 0, 2023 - 1971);
+            Assert.Equal(28, mColumns[2].itemCount);
             Select(picker, 1, 0);
             Select(picker, 1, 1);
             Assert.Equal(28, mColumns[2].itemCount);

@@ -67,6 +67,7 @@ public class ToolsTests
         using (var sandbox = new Sandbox())
         {
             Assert.Equal(AbcMd5, Tools.GetStringMd5("abc"));
+            Assert.Equal(Tools.GetMemoryFileHash(new MemoryStream(Encoding.UTF8.GetBytes("你好"))), Tools.GetStringMd5("你好"));
             Assert.Equal(AbcMd5, Tools.GetMemoryFileHash(new MemoryStream(Encoding.ASCII.GetBytes("abc"))));
             Assert.Equal("", Tools.GetMemoryFileHash(null));
 

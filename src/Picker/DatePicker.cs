@@ -111,7 +111,7 @@ namespace Picker
         }
 
         /// <summary>
-        /// Only the time is reported. A month change resizes the day column.
+        /// Only the time is reported. A month or year change resizes the day column.
         /// </summary>
         public void OnSelectItem(int index)
         {
@@ -120,14 +120,16 @@ namespace Picker
                 onTimeChanged(Hour, Minute, Second);
             }
 
-            if (Month != lastMonth)
+            if (Month != lastMonth || Year != lastYear)
             {
                 SetDayItemCount();
                 lastMonth = Month;
+                lastYear = Year;
             }
         }
 
         private int lastMonth = 1;
+        private int lastYear;
 
         public void SetDayItemCount()
         {

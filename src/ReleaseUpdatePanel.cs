@@ -21,8 +21,8 @@ public class ReleaseUpdatePanel : BaseLancherUI
             mUpdateBtn.onClick.RemoveAllListeners();
             mUpdateBtn.onClick.AddListener(() => 
             {
-                // The link is escaped so spaces or other characters in the server URL still open.
-                Application.OpenURL(Uri.EscapeUriString(url));
+                // The link is escaped once, so spaces still open and escapes the server made stay as they are.
+                Application.OpenURL(new Uri(url).AbsoluteUri);
             });
         }
         

@@ -124,13 +124,14 @@ public class VersionUpgradeManager : IManager
             JsonData systemJson = JsonMapper.ToObject(systemStr);
             if (systemJson != null)
             {
-                string userID = systemJson["lastUserId"].ToString();
+                // No last user (none cached, or null after a logout) sends no mobile.
+                string userID = systemJson.ContainsKey("lastUserId") ? systemJson["lastUserId"]?.ToString() : null;
                 if (!string.IsNullOrEmpty(userID))
                 {
                     JsonData userJson = JsonMapper.ToObject(PlayerPrefs.GetString(StringUtils.LinkText("AIStudent.UserPrefs", userID)));
                     if (userJson != null)
                     {
-                        string account = userJson["account"].ToString();
+                        string account = userJson.ContainsKey("account") ? userJson["account"]?.ToString() : null;
                         if (!string.IsNullOrEmpty(account))
                         {
                             playPros["mobile"] = account;

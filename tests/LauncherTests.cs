@@ -26,6 +26,8 @@ public class LauncherTests
             sandbox.Serve(sandbox.Dir("data"));
             File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "HotFix.bytes"), Sandbox.Script);
             File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "resourceinfo"), ResourceInfo);
+            // Cached prefs without a last user: the check goes on without a mobile.
+            PlayerPrefs.SetString("AIStudent.SystemPrefs", "{}");
             Scenes.BuildLauncher();
 
             Assert.True(Sandbox.RunUntil(() => ScriptStarted(sandbox)));

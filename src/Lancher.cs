@@ -21,7 +21,7 @@ public class Lancher : MonoBehaviour
     }
 
     private const int mMaxRetryCount = 5;//最大重试次数
-    private int mReryCount =0;
+    private int mRetryCount =0;
 
     [SerializeField]
     private BaseLancherUI[] mPanels = default;
@@ -57,7 +57,7 @@ public class Lancher : MonoBehaviour
         // VersionUpgradeManager and DownLoadManager.
         this.ShowUI<LoadingPanel>();
 
-        mReryCount = 0;
+        mRetryCount = 0;
     }
 
 
@@ -73,7 +73,7 @@ public class Lancher : MonoBehaviour
         }
 
         // After five failures polling stops until ReTry resets the counter.
-        if (mReryCount >= mMaxRetryCount)
+        if (mRetryCount >= mMaxRetryCount)
         {
             return;
         }
@@ -85,7 +85,7 @@ public class Lancher : MonoBehaviour
     {
         this.ShowUI<LoadingPanel>();
 
-        mReryCount = 0;
+        mRetryCount = 0;
         mUpdateStatus = UpdateStatus.Notyet;
     }
 
@@ -100,7 +100,7 @@ public class Lancher : MonoBehaviour
             {
                 mUpdateStatus = UpdateStatus.Updating;
 
-                Action mHotUpdateCall = () =>
+                Action hotUpdateCall = () =>
                 {
                     // If no resource update is started, startup goes on as if updated.
                     if (UpdateHotFixVersion() == false)
@@ -111,13 +111,13 @@ public class Lancher : MonoBehaviour
 
                 // When the reinstall panel is shown, the resource update waits until the user
                 // picks "later"; a forced update never calls it.
-                if (UpdateMainVersion(mHotUpdateCall))
+                if (UpdateMainVersion(hotUpdateCall))
                 {
 
                 }
                 else
                 {
-                    mHotUpdateCall?.Invoke();
+                    hotUpdateCall?.Invoke();
                 }
             }
             else
@@ -195,8 +195,8 @@ public class Lancher : MonoBehaviour
                         return;
                     }
 
-                    var m_dictToUpdate = VersionUpgradeManager.Singleton.GetNeedUpdate(resListInfo);
-                    if (m_dictToUpdate == null || m_dictToUpdate.Count <= 0)
+                    var dictToUpdate = VersionUpgradeManager.Singleton.GetNeedUpdate(resListInfo);
+                    if (dictToUpdate == null || dictToUpdate.Count <= 0)
                     {
                         OnUpdateSuccessed();
                         return;
@@ -209,7 +209,7 @@ public class Lancher : MonoBehaviour
                         return;
                     }
 
-                    hotFixPanel.ShowUpdatePanel(m_dictToUpdate, UpdateResource);
+                    hotFixPanel.ShowUpdatePanel(dictToUpdate, UpdateResource);
                 }
                 catch (Exception e)
                 {
@@ -315,9 +315,9 @@ public class Lancher : MonoBehaviour
     {
         // Each failure sets the status back to Notyet, so Update tries again on the next frame;
         // e.g. the fifth failure shows the retry prompt instead.
-        mReryCount++;
+        mRetryCount++;
 
-        if (mReryCount < mMaxRetryCount)
+        if (mRetryCount < mMaxRetryCount)
         {
             mUpdateStatus = UpdateStatus.Notyet;
             return;
@@ -336,7 +336,7 @@ public class Lancher : MonoBehaviour
     private void OnDownLoadFailed(string url)
     {
         // A failed resource download skips the silent retries and goes straight to the prompt.
-        mReryCount = mMaxRetryCount;
+        mRetryCount = mMaxRetryCount;
         OnUpdateFailed(url);
     }
 }

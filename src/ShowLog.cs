@@ -55,7 +55,7 @@ public class ShowLog :SingletonMono<ShowLog>
         set;
     }
 
-    private Vector2 oldMousePostion = Vector2.zero;
+    private Vector2 oldMousePosition = Vector2.zero;
 
     /// <summary>
     /// 激活控制台
@@ -107,7 +107,7 @@ public class ShowLog :SingletonMono<ShowLog>
         {
             // Records the press position so the first drag frame has no jump.
             if (Input.GetMouseButtonDown(0))
-                oldMousePostion = Input.mousePosition; // 获取初始位置
+                oldMousePosition = Input.mousePosition; // 获取初始位置
 
             //鼠标按下拖动方式
             if (GUI.RepeatButton(new Rect(
@@ -117,10 +117,10 @@ public class ShowLog :SingletonMono<ShowLog>
                 Screen.height - buttonHeight - 50
                 ), ""))
             {
-                var v = oldMousePostion - (Vector2)Input.mousePosition;
+                var v = oldMousePosition - (Vector2)Input.mousePosition;
                 m_ScrollPosition.x += v.x;
                 m_ScrollPosition.y -= v.y;
-                oldMousePostion = Input.mousePosition;
+                oldMousePosition = Input.mousePosition;
             }
 
             //清除

@@ -40,27 +40,27 @@ public static class Tools
     /// <summary>
     /// 获取某个标识位
     /// </summary>
-    public static int GetIntSomeBit(int src, int mask)
+    public static int GetIntSomeBit(int src, int index)
     {
-        int ret = (src >> mask) & 1;
+        int ret = (src >> index) & 1;
         return ret;
     }
 
     /// <summary>
     /// 设置标识位
     /// </summary>
-    public static int SetIntSomeBit(ref int src, int mask, bool flag)
+    public static int SetIntSomeBit(ref int src, int index, bool flag)
     {
 
         if (!flag)
         {
-            int bit = ~(1 << mask);
-            return src &= bit;
+            int mask = ~(1 << index);
+            return src &= mask;
         }
         else
         {
-            int bit = 1 << mask;
-            return src |= bit;
+            int mask = 1 << index;
+            return src |= mask;
         }
     }
 

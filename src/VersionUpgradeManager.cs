@@ -227,7 +227,7 @@ public class VersionUpgradeManager : IManager
         // returned. HaveNewVersion is only ever set to true here.
         int other = 1;
         int bothUpdate = 2;
-        int exeUpdate = 3;
+        int hotfixUpdate = 3;
         if (mUpdateInfos == null)
         {
             return null;
@@ -245,7 +245,7 @@ public class VersionUpgradeManager : IManager
                         return info;
                     }
                 }
-                if (hotfix && info.updateType == exeUpdate && GameConfig.Singleton.CheckMainVersion(info.version))
+                if (hotfix && info.updateType == hotfixUpdate && GameConfig.Singleton.CheckMainVersion(info.version))
                 {
                     return info;
                 }

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The launcher's jobs, from Lancher as the example's scene joins it, against the update server stand-in.
+/// The launcher's update flow, from Lancher as the example's scene joins it, against the update server stand-in.
 /// </summary>
 public class LauncherTests
 {

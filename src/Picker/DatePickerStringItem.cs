@@ -43,9 +43,9 @@ namespace Picker
             {
                 string str = _GetText(itemIndex);
 
-                foreach (var var in m_Texts)
+                foreach (var text in m_Texts)
                 {
-                    var.text = str;
+                    text.text = str;
                 }
             }
         }

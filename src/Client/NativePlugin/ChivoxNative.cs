@@ -48,18 +48,18 @@ namespace Client.NativePlugin
         {
             // Decodes the whole buffer. Anything after the last '}' is cut off below, so trailing
             // bytes never reach the JSON consumer. Text with no '}' is passed on whole.
-            string strstr = Encoding.Default.GetString(message);
+            string text = Encoding.Default.GetString(message);
 
             // The result is handed to the main-thread queue rather than delivered directly from
             // the native call.
             Loom.QueueOnMainThread(() =>
             {
-                if (strstr.LastIndexOf("}") == -1)
+                if (text.LastIndexOf("}") == -1)
                 {
-                    ChivoxEngine.Singleton.OnCallBack(strstr);
+                    ChivoxEngine.Singleton.OnCallBack(text);
                     return;
                 }
-                ChivoxEngine.Singleton.OnCallBack(strstr.Substring(0, strstr.LastIndexOf("}") + 1));
+                ChivoxEngine.Singleton.OnCallBack(text.Substring(0, text.LastIndexOf("}") + 1));
             });
             return 0;
         }

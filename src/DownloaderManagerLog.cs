@@ -1,4 +1,3 @@
-using System.Text;
 using UnityEngine;
 
 /// <summary>
@@ -33,24 +32,15 @@ public class DownloaderManagerLog : IDownLoadManagerLog
     /// </summary>
     public void LogDownloadComplete(string url) 
     {
-        StringBuilder urlContent = new StringBuilder();
-        urlContent.Append("active: downloadComplete");
-        urlContent.Append("|url:" + url);
         Debug.Log("LogDownloadComplete: " + url);
     }
 
     public void LogDownloadStarted(string url)
     {
-        StringBuilder urlContent = new StringBuilder();
-        urlContent.Append("active: downloadStarted");
-        urlContent.Append("|url:" + url);
         Debug.Log("LogDownloadStarted: " + url);
     }
     public void LogDownloadFail(string url)
     {
-        StringBuilder urlContent = new StringBuilder();
-        urlContent.Append("active: downloadFail");
-        urlContent.Append("|url:" + url);
         Debug.Log("LogDownloadFail: " + url);
     }
     #endregion

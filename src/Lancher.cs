@@ -304,10 +304,10 @@ public class Lancher : MonoBehaviour
     {
         // Setting Updated stops Update from polling again.
         mUpdateStatus = UpdateStatus.Updated;
-        RAssetMapLoader.Deserialize(MethodManager.GetResPath("resourceinfo"));
+        RAssetMapLoader.Deserialize(MethodManager.GetResPath(Global.strResourceInfo));
         MethodManager.Singleton.Init();
-        // Reading the singleton is what creates the client app; the local is otherwise unused.
-        var clientApp = ClientApp.Singleton;
+        // Reading the singleton is what creates the client app.
+        _ = ClientApp.Singleton;
     }
 
     //更新失败

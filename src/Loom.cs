@@ -10,7 +10,7 @@ public class Loom : SingletonMono<Loom>
 
     public static void Initialize()
     {
-        var loom = Singleton;
+        _ = Singleton;
     }
 
     public static void QueueOnMainThread(Action action)

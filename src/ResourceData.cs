@@ -55,7 +55,7 @@ public class ResourceData
     /// </summary>
     public void Load(string methodName)
     {
-        ResourceDatas = JsonMapper.ToObject<List<ResInfo>>(FileUtils.ReadAllText(MethodManager.GetResPath("version.json")));
+        ResourceDatas = JsonMapper.ToObject<List<ResInfo>>(FileUtils.ReadAllText(MethodManager.GetResPath(Global.strVersion)));
         // On failure this only logs, and ResourceDatas stays null.
         if (ResourceDatas == null)
         {
@@ -89,6 +89,6 @@ public class ResourceData
     /// </summary>
     private void Save()
     {
-        FileUtils.WriteAllText(PathUtils.CombinePath(MethodManager.ResourcePath, "version.json"), JsonMapper.ToJson(ResourceDatas));
+        FileUtils.WriteAllText(PathUtils.CombinePath(MethodManager.ResourcePath, Global.strVersion), JsonMapper.ToJson(ResourceDatas));
     }
 }

@@ -186,7 +186,7 @@ namespace Client.UniMic
         {
             this.CurrentClip.GetData(this.sampleBuffer, this.sampleIndex);
             this.sampleIndex += this.recordSampleSize;
-            float[] array = new float[640];
+            float[] array = new float[this.targetSampleSize];
             this.Resample(this.sampleBuffer, array);
             
             byte[] result = WavUtility.ConvertAudioClipDataToInt16ByteArray(array);

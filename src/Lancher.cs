@@ -195,8 +195,8 @@ public class Lancher : MonoBehaviour
                         return;
                     }
 
-                    var dictToUpdate = VersionUpgradeManager.Singleton.GetNeedUpdate(resListInfo);
-                    if (dictToUpdate == null || dictToUpdate.Count <= 0)
+                    var toUpdate = VersionUpgradeManager.Singleton.GetNeedUpdate(resListInfo);
+                    if (toUpdate == null || toUpdate.Count <= 0)
                     {
                         OnUpdateSuccessed();
                         return;
@@ -209,7 +209,7 @@ public class Lancher : MonoBehaviour
                         return;
                     }
 
-                    hotFixPanel.ShowUpdatePanel(dictToUpdate, UpdateResource);
+                    hotFixPanel.ShowUpdatePanel(toUpdate, UpdateResource);
                 }
                 catch (Exception e)
                 {
